@@ -38,6 +38,7 @@ public class MyWorks : MonoBehaviour
             row++;
             checkClone = false;
             prefabMyWork = GameObject.Find(PlayerPrefs.GetString("MyWork" + i.ToString()));
+            Instantiate(prefabMyWork, new Vector3(posX, posY, 0), Quaternion.identity, transform);
             if (!checkClone)
             {
                 posX += 50.01108f;

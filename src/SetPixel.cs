@@ -284,10 +284,16 @@ public class SetPixel : MonoBehaviour
             SaveArtInMyWorks(nameArt);
             artWasChanged = true;
         }
+
+        if (numberOfColliders == 0 && !checkFinishArt)
+        {
+            finishArt.SetActive(true);
+            checkFinishArt = true;
+        }
     }
 
     /// <summary>
-    /// Writes a full square block at the stored corner. A match paints the color into texBlackArt
+    /// Writes a full square block at the stored corner. A match paints the color into tex and texBlackArt
     /// and clears the overlay; otherwise only the overlay gets the color with alphaChannel as
     /// alpha, used for highlighting.
     /// </summary>
@@ -298,6 +304,7 @@ public class SetPixel : MonoBehaviour
 
         if(!notMatchColor)
         {
+            tex.SetPixels(Mathf.FloorToInt(listPositionSquares[indexOfSquare].x), Mathf.FloorToInt(listPositionSquares[indexOfSquare].y), squareSizeInPixels, squareSizeInPixels, arrayOfColorPixelsFinal);
             texBlackArt.SetPixels(Mathf.FloorToInt(listPositionSquares[indexOfSquare].x), Mathf.FloorToInt(listPositionSquares[indexOfSquare].y), squareSizeInPixels, squareSizeInPixels, arrayOfColorPixelsFinal);
             texBlackArt2.SetPixels(Mathf.FloorToInt(listPositionSquares[indexOfSquare].x), Mathf.FloorToInt(listPositionSquares[indexOfSquare].y), squareSizeInPixels, squareSizeInPixels, arrayOfColorPixels);
         }
@@ -444,6 +451,7 @@ public class SetPixel : MonoBehaviour
 
         for (int i = 0; i < colorList.Count; i++)
         {
+            colorButtons[i].GetComponent<Image>().color = colorList[i];
 
             if (colorList.Count <= 5)
             {
@@ -477,6 +485,7 @@ public class SetPixel : MonoBehaviour
         colorButtons[lastIndexOfColor].GetComponent<RectTransform>().sizeDelta = new Vector2(40, 40);
         colorButtons[indexOfColor].GetComponent<RectTransform>().sizeDelta = new Vector2(35, 35);
         lastIndexOfColor = indexOfColor;
+        changeHighlight = true;
     }
 
     public void BackArrow()
