@@ -27,7 +27,6 @@ namespace UnityEngine
                 gameObject.dead = true;
                 GameObject.scene.Remove(gameObject);
             }
-            coroutines.RemoveAll(c => c.owner.destroyed);
             Resources.cache.Clear();
             scenes[index]();
         }
@@ -47,7 +46,7 @@ namespace UnityEngine
                 pendingScene = null;
                 LoadScene(index);
             }
-            List<MonoBehaviour> scripts = GameObject.scene.SelectMany(g => g.components).OfType<MonoBehaviour>().ToList();
+            List<MonoBehaviour> scripts = Scripts();
             foreach (MonoBehaviour script in scripts.Where(s => Playing(s) && !s.started))
             {
                 script.started = true;
@@ -71,6 +70,7 @@ namespace UnityEngine
             Time.realtimeSinceStartup += Time.deltaTime;
         }
 
+        static List<MonoBehaviour> Scripts() => GameObject.scene.SelectMany(g => g.components).OfType<MonoBehaviour>().ToList();
         static bool Playing(MonoBehaviour script) => script.enabled && !script.destroyed && script.gameObject.activeInHierarchy;
 
         internal static void StartCoroutine(MonoBehaviour owner, IEnumerator routine)
@@ -84,7 +84,7 @@ namespace UnityEngine
         /// <summary>Sends a message to every script playing in the scene, as Unity does with OnApplicationFocus.</summary>
         internal static void Broadcast(string method, object value)
         {
-            foreach (MonoBehaviour script in GameObject.scene.SelectMany(g => g.components).OfType<MonoBehaviour>().Where(Playing).ToList())
+            foreach (MonoBehaviour script in Scripts().Where(Playing))
             {
                 script.Call(method, value);
             }
