@@ -27,7 +27,7 @@ public class ColliderSquare : MonoBehaviour
             art = GameObject.FindGameObjectWithTag("GameManager");
         }
         cam = c.GetComponent<Camera>();
-        help = true;
+        help = false;
     }
 
     void Update()

@@ -59,26 +59,26 @@ public class MoveCamera : MonoBehaviour
                 }
             }
         }
-        // Above max - 4.25 (7.75 for a max of 12), each axis steps 0.25 toward 0 every frame.
+        // Above max - 4.25 (7.75 for a max of 12), each axis steps up to 0.25 toward 0 every frame and stops at 0.
         // Between 6.5 and 7.75 the camera neither pans nor recentres.
         if (cam.orthographicSize > cam.GetComponent<PinchZoom>().maxOrthographicSize-4.25f)//aici daca s-a dat zoom la maximum atunci camera se reseteaza
             //fiindca asta bajeste toata pana la mijloc 
         {
             if (transform.position.x < 0 && transform.position.x != 0)
             {
-                transform.Translate(0.25f, 0f, 0f);
+                transform.Translate(Mathf.Min(0.25f, -transform.position.x), 0f, 0f);
             }
             if (transform.position.x > 0 && transform.position.x != 0)
             {
-                transform.Translate(-0.25f, 0f, 0f);
+                transform.Translate(-Mathf.Min(0.25f, transform.position.x), 0f, 0f);
             }
             if (transform.position.y < 0 && transform.position.y != 0)
             {
-                transform.Translate(0f, 0.25f, 0f);
+                transform.Translate(0f, Mathf.Min(0.25f, -transform.position.y), 0f);
             }
             if(transform.position.y>0&& transform.position.y != 0)
             {
-                transform.Translate(0f, -0.25f, 0f);
+                transform.Translate(0f, -Mathf.Min(0.25f, transform.position.y), 0f);
             }
         }
     }

@@ -57,7 +57,7 @@ public class NativeShareScript : MonoBehaviour
             {
                 intentObject.Call<AndroidJavaObject>("setPackage", "com.facebook.katana");
             }
-            intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
+            intentObject.Call<AndroidJavaObject>("setType", "image/png");
 
             AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");

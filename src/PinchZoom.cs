@@ -43,7 +43,7 @@ public class PinchZoom : MonoBehaviour
             cam.orthographicSize = Mathf.Lerp(cam.orthographicSize, (maxOrthographicSize-0.25f), t);
             t += 0.725f * Time.deltaTime;
         }
-        if (cam.orthographicSize == minOrthographicSize || cam.orthographicSize==maxOrthographicSize)
+        if (cam.orthographicSize >= minOrthographicSize && cam.orthographicSize <= maxOrthographicSize)
         {
             t = 0;
         }

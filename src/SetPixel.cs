@@ -413,9 +413,8 @@ public class SetPixel : MonoBehaviour
                     finishSquaresPixels--;
                 }
             }
-            // The loop's own y++ adds one more, so rows advance by squareSizeInPixels + 1, unlike
-            // the board scan.
-            y = y + squareSizeInPixels;
+            // With the loop's own y++, rows advance by squareSizeInPixels, as in the board scan.
+            y = y + squareSizeInPixels - 1;
             finishSquaresPixels = 0;
             setColor = false;
         }

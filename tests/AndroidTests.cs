@@ -24,7 +24,7 @@ public class AndroidTests : GameTest
         Run("click GameManager ShareWindow", "click ShareInstagram ShareBtnPress", "click ShareInstagram ShareBtnPress", "wait 100",
             "click ShareFacebook ShareBtnPress", "wait 100", "click Share ShareBtnPress", "wait 100");
         string[] shares = Output.Split('\n').Where(line => line.StartsWith("Activity.startActivity")).ToArray();
-        string intent = $"action=android.intent.action.SEND, type=image/jpeg, package={{0}}, stream=file://{data}/Catcolored.png, text=Share your image";
+        string intent = $"action=android.intent.action.SEND, type=image/png, package={{0}}, stream=file://{data}/Catcolored.png, text=Share your image";
         Assert.Equal(new[] { "com.instagram.android", "com.facebook.katana", "" }.Select(app => $"Activity.startActivity(chooser \"Share your image\" of Intent({string.Format(intent, app)}))"), shares);
     }
 

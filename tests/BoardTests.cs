@@ -68,7 +68,7 @@ public class BoardTests : GameTest
         Assert.Equal((Color.white, 8, 1), (Layer("BlackArt").GetPixel(22, 0), Board.numberOfColliders, Count("Handheld.Vibrate")));
         PlayerPrefs.SetInt("VibrationOnError", 1);
         Run(Tap(0, -1));
-        Assert.True(Count("Handheld.Vibrate") > 1);
+        Assert.Equal(2, Count("Handheld.Vibrate"));
 
         Run(Tap(1, -1));
         Assert.Equal((7, 1), (Board.numberOfColliders, PlayerPrefs.GetInt("NumberOfMyWorks")));

@@ -25,10 +25,9 @@ public class CameraTests : GameTest
         Assert.Equal(-0.72f, Camera.transform.position.x, 3);
         Run("drag 540 1000 540 100000");
         Assert.Equal((-0.72f, -14f), (Camera.transform.position.x, Camera.transform.position.y));
-        // Steps of 0.25 toward the centre: y comes back to 0 from -14, x swings within a step of it.
+        // Steps of up to 0.25 toward the centre: both axes come back to 0 and stay there.
         Run("pinch 300 290", "wait 60");
-        Assert.Equal(0f, Camera.transform.position.y);
-        Assert.InRange(Camera.transform.position.x, -0.25f, 0.25f);
+        Assert.Equal((0f, 0f), (Camera.transform.position.x, Camera.transform.position.y));
     }
 
     [Fact]
