@@ -59,7 +59,8 @@ public class MoveCamera : MonoBehaviour
                 }
             }
         }
-        // Above max - 4.25 (7.75 for a max of 12), each axis steps up to 0.25 toward 0 every frame and stops at 0.
+        // Above max - 4.25 (7.75 for a max of 12), each axis steps up to 0.25 toward 0 every frame
+        // and stops at 0.
         // Between 6.5 and 7.75 the camera neither pans nor recentres.
         if (cam.orthographicSize > cam.GetComponent<PinchZoom>().maxOrthographicSize-4.25f)//aici daca s-a dat zoom la maximum atunci camera se reseteaza
             //fiindca asta bajeste toata pana la mijloc 
