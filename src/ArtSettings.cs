@@ -43,9 +43,9 @@ public class ArtSettings : MonoBehaviour
         // The saved file is persistentDataPath/<object name>colored.png. NativeShareScript
         // rebuilds the same path from SetPixel.nameArt, which ClickPicture sets to this name, so
         // the two must stay in step.
-        if (File.Exists(Application.persistentDataPath + "/" + gameObject.name.ToString() + "colored.png"))//aici daca deja exista face set la G.O de tipu ala de face apply la imaginea data
+        if (File.Exists(Application.persistentDataPath + "/" + gameObject.name + "colored.png"))//aici daca deja exista face set la G.O de tipu ala de face apply la imaginea data
         {
-            byte[] bytes = File.ReadAllBytes(Application.persistentDataPath + "/" + gameObject.name.ToString() + "colored.png");
+            byte[] bytes = File.ReadAllBytes(Application.persistentDataPath + "/" + gameObject.name + "colored.png");
             // LoadImage replaces the texture contents in place, so every sprite drawing from this
             // texture shows the saved colouring.
             texture.LoadImage(bytes);
@@ -54,8 +54,7 @@ public class ArtSettings : MonoBehaviour
     }
     public void ClickPicture()
     {
-        Vector3 vector3 = new Vector3(coordonatesOfCollider.x, coordonatesOfCollider.y, 0);
-        initialCollider.transform.position = vector3;
+        initialCollider.transform.position = new Vector3(coordonatesOfCollider.x, coordonatesOfCollider.y, 0);
         // This runs before MyWorks is deactivated below, because GameObject.Find and
         // FindGameObjectWithTag only see active objects.
         if (GameObject.Find("MyWorks").GetComponent<MyWorks>().arts.activeSelf)//daca arts activ atunci se va opri GO AllArts mai apoi pt ca sa se arate asta
@@ -81,7 +80,7 @@ public class ArtSettings : MonoBehaviour
         GameObject.FindGameObjectWithTag("Art").GetComponent<SpriteRenderer>().enabled = true;
         // nameArt is the object name, which gives the save and share file path. The other names
         // select the layers.
-        gameManager.GetComponent<SetPixel>().nameArt = this.gameObject.name.ToString();
+        gameManager.GetComponent<SetPixel>().nameArt = this.gameObject.name;
         gameManager.GetComponent<SetPixel>().nameOfArt = nameOfNumberedArt;
         gameManager.GetComponent<SetPixel>().nameOfBlackArt = nameOfBlackArt;
         gameManager.GetComponent<SetPixel>().nameOfBlackArt2 = nameOfBlackArt2;

@@ -622,7 +622,7 @@ public class SetPixel : MonoBehaviour
         if(!alreadyExist)
         {
             myWorks++;
-            PlayerPrefs.SetString("MyWork" + myWorks, initialWork.ToString());
+            PlayerPrefs.SetString("MyWork" + myWorks, initialWork);
             PlayerPrefs.SetInt("NumberOfMyWorks", myWorks);
         }
         
