@@ -17,14 +17,14 @@ public class AndroidTool : MonoBehaviour
     private static string objName = "AndroidObj";
     private string evaluating = "EVALUATING";
     private static string gameVideo1 = "GameVideo1";
-    private static string gameVideo2 = "ChaPing";
-    private static string gameVideo3 = "BtnChaPing";
-    private static string gameVideo4 = "KeFu";
-    private static string gameVideo5 = "MoreGame";
-    private static string gameVideo6 = "U3DToAndroidExit";
-    private static string gameVideo7 = "TimerAD";
-    private static string gameVideo8 = "DeleteAllAD";
-    private static string gameVideo9 = "YinSi";
+    private static string chaPing = "ChaPing";
+    private static string btnChaPing = "BtnChaPing";
+    private static string keFu = "KeFu";
+    private static string moreGame = "MoreGame";
+    private static string u3DToAndroidExit = "U3DToAndroidExit";
+    private static string timerAD = "TimerAD";
+    private static string deleteAllAD = "DeleteAllAD";
+    private static string yinSi = "YinSi";
     private static string Version = "Version";
 
     private static AndroidTool _single;
@@ -96,7 +96,7 @@ public class AndroidTool : MonoBehaviour
     {
 
         Debug.Log($"插屏广告");
-        jo.Call(gameVideo2);
+        jo.Call(chaPing);
     }
 
     //调用按钮插屏广告
@@ -104,43 +104,43 @@ public class AndroidTool : MonoBehaviour
     {
 
         Debug.Log($"按钮插屏广告");
-        jo.Call(gameVideo3);
+        jo.Call(btnChaPing);
     }
     //联系客服
     public void KeFu()
     {
         Debug.Log($"联系客服");
-        jo.Call(gameVideo4);
+        jo.Call(keFu);
     }
     //更多精彩
     public void MoreGame()
     {
         Debug.Log($"更多精彩");
-        jo.Call(gameVideo5);
+        jo.Call(moreGame);
     }
     //隐私协议
     public void YinSi()
     {
         Debug.Log($"隐私协议");
-        jo.Call(gameVideo9);
+        jo.Call(yinSi);
     }
     //调用退出广告
     public void ExitCallBack()
     {
         Debug.Log($"退出广告");
-        jo.Call(gameVideo6);
+        jo.Call(u3DToAndroidExit);
     }
     //调用计时广告
     public void TimerAD()
     {
         Debug.Log($"计时广告");
-        jo.Call(gameVideo7);
+        jo.Call(timerAD);
     }
     //删除全部小广告
     public void DeleteAllAD()
     {
         Debug.Log($"删除广告");
-        jo.Call(gameVideo8);
+        jo.Call(deleteAllAD);
     }
     //安卓调用时 广告的回调
     void AdSuccessCallBack(string iStr = "0")
@@ -155,12 +155,12 @@ public class AndroidTool : MonoBehaviour
 
     public void RemoveEvent(AndroidToolEnum type, AdCallBack callBack)
     {
-        actions[(int)type] = System.Delegate.Remove((AdCallBack)actions[(int)type], callBack);
+        actions[(int)type] = System.Delegate.Remove(actions[(int)type], callBack);
     }
     //设置版本
-    public void SetVersion(string _A)
+    public void SetVersion(string version)
     {
-        PlayerPrefs.SetString("VersionNum", _A);
+        PlayerPrefs.SetString("VersionNum", version);
     }
     //读取版本
     public string GetVersion()
